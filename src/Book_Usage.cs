@@ -30,7 +30,7 @@ public class Book_Usage : MonoBehaviour {
 
     bool shownMusic = false;
     public AudioClip[] theSongs;
-    public Song_List_Manager mySongListManager;
+    public diffChoices mySongListManager;
     void Start () {
         tempPage = lastPage;
         playMusic();
@@ -38,6 +38,7 @@ public class Book_Usage : MonoBehaviour {
 	
 	
 	void Update () {
+        mousePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * -1));
         if (Input.GetMouseButtonDown(0)) {
             #region 切換動画の開始
             // Right-corner area turns forward: the page materials are swapped and page_down plays
