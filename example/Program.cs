@@ -99,7 +99,7 @@ public class Host
 				n.phase = TouchPhase.Stationary;
 				if (t.phase == TouchPhase.Ended) touches.Remove(t.fingerId); else touches[t.fingerId] = n;
 			}
-			if (lines.Count == 0 && !releaseNext && touches.Count == 0) { frame++; Flush(); Shows(); return; }
+			if (lines.Count == 0 && !releaseNext) { frame++; Flush(); Shows(); return; }
 		}
 	}
 

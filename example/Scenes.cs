@@ -10,6 +10,8 @@ public static partial class Scenes
 	{
 		Engine.AddScene("Loading", 0, Loading);
 		Engine.AddScene("Main_List", 1, MainList);
+		Engine.AddScene("Song_List", 2, SongList);
+		Engine.AddScene("Game_Play", 3, GamePlay);
 	}
 
 	static GameObject Obj(string name, float x = 0, float y = 0, float z = 0, GameObject parent = null)

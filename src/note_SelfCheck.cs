@@ -147,12 +147,10 @@ public class note_SelfCheck : MonoBehaviour {
                     if (timeCnt > noteSPD / 1000f - 0.35f && scoreGotFromHold < 300)
                     {
                         scoreGotFromHold += Time.deltaTime * 300 / tempMaxTime;
-                        // At the cap the full 300 is added here; the release branch adds the
-                        // floored value again.
+                        // Capped at 300; the release branch adds it to the score once.
                         if (scoreGotFromHold >= 300)
                         {
                             scoreGotFromHold = 300;
-                            Score.score += scoreGotFromHold;
                         }
                         GetComponent<NoteBehavior>().HoldScoreUpdate(scoreGotFromHold);
                     }

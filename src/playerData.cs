@@ -425,7 +425,7 @@ public class playerData : MonoBehaviour
 
 	//This method is used to get the serial's audios' path
 	//believe your path is correct. and if your method of getting them are all good, they should be good.
-	string getSongPath(int serial)
+	public string getSongPath(int serial)
 	{
 		return names[serial];
 	}

@@ -87,6 +87,7 @@ namespace UnityEngine
 			Input.mousePosition = mouse;
 			Input.down = down; Input.held = held; Input.up = up;
 			Input.touches = touches;
+			if (touches.Length > 0) Input.lastTouches = touches;
 			Input.keys = keys;
 		}
 
@@ -154,7 +155,9 @@ namespace UnityEngine
 		static void Error(Exception e)
 		{
 			errors++;
-			MethodBase at = new System.Diagnostics.StackTrace(e).GetFrame(0)?.GetMethod();
+			MethodBase at = null;
+			foreach (var f in new System.Diagnostics.StackTrace(e).GetFrames())
+				if (at == null && f.GetMethod().DeclaringType.Assembly != typeof(object).Assembly) at = f.GetMethod();
 			log("Exception: " + e.GetType().Name + ": " + e.Message + (at == null ? "" : " at " + at.DeclaringType.Name + "." + at.Name));
 		}
 
@@ -248,7 +251,7 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized) continue;
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					object v = f.GetValue(src);
 					Array a = v as Array;
 					if (a != null)

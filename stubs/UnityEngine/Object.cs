@@ -130,7 +130,6 @@ namespace UnityEngine
 	{
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
-		internal object wait;
 		internal int frame;
 		internal float until;
 	}
