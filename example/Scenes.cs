@@ -12,6 +12,13 @@ public static partial class Scenes
 		Engine.AddScene("Main_List", 1, MainList);
 		Engine.AddScene("Song_List", 2, SongList);
 		Engine.AddScene("Game_Play", 3, GamePlay);
+		Engine.AddScene("Offset", 4, Offset);
+		Engine.AddScene("Gallery", 5, Gallery);
+		Engine.AddScene("Story", 6, Story);
+		Engine.AddScene("Song_List_Old", 7, OldSongList);
+		Engine.AddScene("Score_Show", 8, ScoreShowScene);
+		Engine.AddScene("Score_Show02", 9, ScoreShow02Scene);
+		Engine.AddScene("Tutorial", 10, Tutorial);
 	}
 
 	static GameObject Obj(string name, float x = 0, float y = 0, float z = 0, GameObject parent = null)

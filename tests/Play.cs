@@ -36,4 +36,21 @@ public class Play
 		host.Run(script);
 		return output.ToString();
 	}
+
+	// A PlayerPrefs file as an earlier run would have saved it, one "key value" a line.
+	public static string Prefs(params string[] lines)
+	{
+		string path = Path.GetTempFileName();
+		File.WriteAllLines(path, Array.ConvertAll(lines, l => l.Replace(' ', '\t')));
+		return path;
+	}
+
+	// Steps frame by frame until the game reaches a state; returns the time then.
+	public float Until(Func<bool> reached)
+	{
+		for (int i = 0; i < 6000 && !reached(); i++)
+			host.Run((UnityEngine.Time.time + 1.5f * Host.FrameTime).ToString("R") + " end");
+		Assert.True(reached());
+		return UnityEngine.Time.time;
+	}
 }
