@@ -55,17 +55,18 @@ public class Host
 		for (; ; frame++)
 		{
 			float now = frame * FrameTime;
+			if (lines.Count > 0 && lines[0][1] == "end" && float.Parse(lines[0][0], CultureInfo.InvariantCulture) <= now + FrameTime / 2) { Flush(); Shows(); lines.Clear(); return; }
 			bool down = false, up = releaseNext;
 			if (releaseNext) { held = releaseNext = false; if (tapped) Send(tapped, "OnMouseUp"); tapped = null; }
 			GameObject tapNow = null;
 			while (lines.Count > 0 && float.Parse(lines[0][0], CultureInfo.InvariantCulture) <= now + FrameTime / 2)
 			{
 				string[] p = lines[0];
+				if (p[1] == "end") break;
 				lines.RemoveAt(0);
 				string[] a = p.Length > 2 ? p[2].Split(' ') : new string[0];
 				switch (p[1])
 				{
-					case "end": Flush(); Shows(); return;
 					case "click": mouse = Point(a, 0); down = held = releaseNext = true; break;
 					case "press": mouse = Point(a, 0); down = held = true; break;
 					case "move": mouse = Point(a, 0); break;

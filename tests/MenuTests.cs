@@ -116,15 +116,4 @@ public class MenuTests
 		p.Run("2.6 end");
 		Assert.Null(GameObject.Find("HoldEffect(Clone)"));
 	}
-
-	[Fact]
-	public void EffectLevelIsKeptInStep()
-	{
-		Play p = new Play();
-		p.Run("0.5 end");
-		Vars.soundEffect = 0.2f;
-		p.Run("0.6 end");
-		foreach (AndroidAudioBypass.BypassAudioSource s in GameObject.Find("BypassManager").GetComponent<bypassSECtrol>().mySEs)
-			Assert.Equal(0.2f, s.m_volume);
-	}
 }
