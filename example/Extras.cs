@@ -98,30 +98,26 @@ public static partial class Scenes
 		Sprite("PreviousCorner", -9, -4.8f);
 	}
 
-	static GameObject[] ResultTexts()
+	static GameObject[] ResultTexts(string prefix, float x)
 	{
-		string[] names = { "Perfect", "Great", "Good", "Miss", "Combo", "ScoreValue", "HighScore" };
+		string[] names = { "Perfect", "Great", "Good", "Miss", "Combo", "Score", "HighScore" };
 		GameObject[] texts = new GameObject[7];
-		for (int i = 0; i < 7; i++) texts[i] = Add<Text>(Obj(names[i], 0, 3 - i)).gameObject;
+		for (int i = 0; i < 7; i++) texts[i] = Add<Text>(Obj(prefix + names[i], x, 3 - i)).gameObject;
 		return texts;
 	}
 
+	// ScoreShow shows the last play at once on the left, ScoreShow02 counts it up on the right.
 	static void ScoreShowScene()
 	{
 		MainCamera();
 		ScoreShow show = Add<ScoreShow>(Obj("ScoreShow"));
-		show.texts = ResultTexts();
+		show.texts = ResultTexts("Shown", -4);
 		show.grades = new Text[7];
-	}
-
-	static void ScoreShow02Scene()
-	{
-		MainCamera();
 		GameObject go = Obj("ScoreShow02");
 		Add<AudioSource>(go);
-		ScoreShow02 show = Add<ScoreShow02>(go);
-		show.texts = ResultTexts();
-		show.countingSE = Clip("counting", 0.03f);
-		show.backSE = Clip("back");
+		ScoreShow02 count = Add<ScoreShow02>(go);
+		count.texts = ResultTexts("Counted", 4);
+		count.countingSE = Clip("counting", 0.03f);
+		count.backSE = Clip("back");
 	}
 }

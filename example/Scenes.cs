@@ -17,7 +17,6 @@ public static partial class Scenes
 		Engine.AddScene("Story", 6, Story);
 		Engine.AddScene("Song_List_Old", 7, OldSongList);
 		Engine.AddScene("Score_Show", 8, ScoreShowScene);
-		Engine.AddScene("Score_Show02", 9, ScoreShow02Scene);
 		Engine.AddScene("Tutorial", 10, Tutorial);
 	}
 

@@ -196,14 +196,13 @@ public class SongbookTests
 		Score.score = 6400;
 		Score.highscore = 7000;
 		p.Run("0.5 scene Score_Show\n0.6 end");
-		Assert.Equal("6400", Shown("ScoreValue"));
-		Assert.Equal("7000", Shown("HighScore"));
-		p.Run("0.7 scene Score_Show02\n0.8 end");
-		p.Until(() => Shown("Perfect") != "0" && Shown("Perfect") != "");
-		Assert.Equal("1", Shown("Perfect"));
+		Assert.Equal("6400", Shown("ShownScore"));
+		Assert.Equal("7000", Shown("ShownHighScore"));
+		p.Until(() => Shown("CountedPerfect") != "0" && Shown("CountedPerfect") != "");
+		Assert.Equal("1", Shown("CountedPerfect"));
 		p.Run("2.5 end");
-		Assert.Equal("6400", Shown("ScoreValue"));
-		Assert.Equal("7000", Shown("HighScore"));
+		Assert.Equal("6400", Shown("CountedScore"));
+		Assert.Equal("7000", Shown("CountedHighScore"));
 		p.Run("2.6 click 500 500\n4 end");
 		Assert.Equal("Song_List", Application.loadedLevelName);
 	}
