@@ -68,9 +68,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class
 		{
-			foreach (Component c in components)
-				if (c is T && !c.destroyed) return c as T;
-			return null;
+			T[] found = GetComponents<T>();
+			return found.Length > 0 ? found[0] : null;
 		}
 		public T[] GetComponents<T>() where T : class
 		{
