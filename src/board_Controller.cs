@@ -85,6 +85,7 @@ public class board_Controller : MonoBehaviour
 
 	void spawnNote (string[] line)
 	{
+		string kind = line[1].Trim ();
 		int cell = int.Parse (line[2]);
 		int startTime = (int)(float.Parse (line[0]) * 1000);
 
@@ -96,22 +97,22 @@ public class board_Controller : MonoBehaviour
 		Vector3 pos = big ? block.getTransformEndPos () : temp[cell].transform.localPosition;
 		Vector2 size = big ? block.getNoteSize () : Vector2.one;
 
-		switch (line[1].Trim ())
+		switch (kind)
 		{
 		case "T":
 		case "H":
 		case "R":
-			GameObject go = place (line[1].Trim () == "R" ? resetNote : note, pos);
+			GameObject go = place (kind == "R" ? resetNote : note, pos);
 			go.GetComponent<NoteBehavior> ().xSize = size.x;
 			go.GetComponent<NoteBehavior> ().ySize = size.y;
 			go.GetComponent<note_SelfCheck> ().transformSuceeded = big;
-			if (line[1].Trim () == "H")
+			if (kind == "H")
 			{
 				go.GetComponent<note_SelfCheck> ().buttonType = 2;
 				go.GetComponent<NoteBehavior> ().isLongNote = true;
 				go.GetComponent<NoteBehavior> ().holdMaxTime = float.Parse (line[3]);
 			}
-			if (line[1].Trim () == "R")
+			if (kind == "R")
 				go.GetComponent<resetBoard> ().myStartTime = startTime;
 			break;
 		case "S":
