@@ -28,18 +28,19 @@ public class board_Controller : MonoBehaviour
 	bool ended;
 	TimeOut gameTimeOut;
 	AudioSource songSource;
+	playerData myPlayerData;
 
 	void Start ()
 	{
 		gameTimeOut = GameObject.FindGameObjectWithTag ("timeOut").GetComponent<TimeOut> ();
 		songSource = GetComponent<AudioSource> ();
-		songSource.clip = GameObject.Find ("PlayerData").GetComponent<playerData> ().songsClip[playerData.tempSerial / 4];
+		myPlayerData = GameObject.Find ("PlayerData").GetComponent<playerData> ();
+		songSource.clip = myPlayerData.songsClip[playerData.tempSerial / 4];
 		StartCoroutine (LoadChart ());
 	}
 
 	IEnumerator LoadChart ()
 	{
-		playerData myPlayerData = GameObject.Find ("PlayerData").GetComponent<playerData> ();
 		WWW w = new WWW (Application.streamingAssetsPath + "/" + myPlayerData.getSongPath (playerData.tempSerial) + ".txt");
 		yield return w;
 
