@@ -48,7 +48,15 @@ public class board_Controller : MonoBehaviour
 		noteLines = new string[str.Length - 14];
 		System.Array.Copy (str, 14, noteLines, 0, noteLines.Length);
 		song = playerData.songs[playerData.tempSerial];
-		song.mMaxScore = 1000f * noteLines.Length;
+		// 1000 points a judgement: a multi-tap is judged once a tap, a stretch not at all.
+		float judgements = 0;
+		foreach (string line in noteLines)
+		{
+			string[] args = line.Split (',');
+			judgements += args[1].Trim () == "M" ? int.Parse (args[3]) : args[1].Trim () == "X" ? 0 : 1;
+		}
+		song.mMaxScore = 1000f * judgements;
+		playerData.songs[playerData.tempSerial].mMaxScore = song.mMaxScore;
 		beat = 60f / song.mBPM;
 
 		songSource.Play ();

@@ -58,6 +58,19 @@ public class PlayTests
 		Assert.Equal(0, Engine.errors);
 	}
 
+	// The maximum counts judgements (10 here), not chart lines, and is set before the first
+	// results: the tap and the slide make 20%.
+	[Fact]
+	public void FirstPlayBelowTheClearLineUnlocksNoSong()
+	{
+		Play p = GamePlay();
+		Touch(p, 1.15f, Cell(7));
+		Assert.Equal(10000f, Board().song.mMaxScore);
+		p.Until(() => GameObject.Find("Percent") != null && GameObject.Find("Percent").GetComponent<Text>().text == "20.00%");
+		Assert.False(Vars.songUnlocked[1]);
+		Assert.False(Vars.songUnlocked[3]);
+	}
+
 	[Fact]
 	public void StretchedBlockTakesTheNextNotesBigAndTheResetRestoresIt()
 	{
