@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The song list's difficulty: 0 easy, 1 normal, 2 hard, 3 NM (only for songs with
-/// Vars.mNMEnabled). It follows playerData.tempSerial % 4, and a click on one of the choices
-/// moves the serial to that difficulty of the same song.
+/// Vars.mNMEnabled). It starts from playerData.tempSerial % 4 and changes only when one of the
+/// choices is clicked, which also moves the serial to that difficulty of the same song.
 /// </summary>
 public class diffChoices : MonoBehaviour
 {
@@ -25,9 +25,11 @@ public class diffChoices : MonoBehaviour
 			for (int i = 0; i < choices.Length; i++)
 			{
 				if (Vector3.Distance (choices[i].position, mousePos) < 0.6f && (i < 3 || Vars.mNMEnabled[playerData.tempSerial / 4]))
+				{
+					difficulty = i;
 					playerData.tempSerial = playerData.tempSerial / 4 * 4 + i;
+				}
 			}
 		}
-		difficulty = playerData.tempSerial % 4;
 	}
 }

@@ -225,4 +225,12 @@ public class SongbookTests
 		Assert.Equal(1, playerData.tempSerial);
 		Assert.Equal("preview1", book.clip.name);
 	}
+
+	[Fact]
+	public void ClicksInTheOlderSongbookLeaveTheDifficultyAsChosen()
+	{
+		Play p = new Play();
+		p.Run("0.5 scene Song_List_Old\n1 click 900 500\n2 click 900 500\n3 click 900 500\n3.5 end");
+		Assert.Equal(1, playerData.tempSerial);
+	}
 }
