@@ -25,12 +25,9 @@ public static partial class Scenes
 		ExplainWord explain = Add<ExplainWord>(play._explain.gameObject);
 
 		SpriteRenderer button = Sprite("TapButton", 0, -2, 0, "tapButton");
-		buttonBehavior swap = Add<buttonBehavior>(button.gameObject);
-		swap.pressed = Spr("tapButtonPressed");
-		swap.unpressed = Spr("tapButton");
 		OffsetAdjust adjust = Add<OffsetAdjust>(button.gameObject);
-		adjust.pressed = swap.pressed;
-		adjust.unpressed = swap.unpressed;
+		adjust.pressed = Spr("tapButtonPressed");
+		adjust.unpressed = Spr("tapButton");
 		adjust.wave = Sprite("Wave", 0, -2, 0, "wave");
 		adjust.hint = Sprite("Hint", 0, -2, 0, "hint");
 		adjust._playaudio = play;
@@ -49,6 +46,12 @@ public static partial class Scenes
 		ManualOffset down = Add<ManualOffset>(Sprite("OffsetDown", 6, -3, 0, "arrowDown", manual).gameObject);
 		down.offset = offsetText;
 		down.num = -1;
+		foreach (ManualOffset arrow in new[] { up, down })
+		{
+			buttonBehavior swap = Add<buttonBehavior>(arrow.gameObject);
+			swap.unpressed = arrow.GetComponent<SpriteRenderer>().sprite;
+			swap.pressed = Spr(swap.unpressed.name + "Pressed");
+		}
 		TestOffset test = play._testoffset = Add<TestOffset>(Sprite("TestTarget", -6, -3, 0, "testTarget", manual).gameObject);
 		test.note = Prefab(Sprite("TestNote", 0, 0).gameObject);
 		test.judge = new GameObject[4];

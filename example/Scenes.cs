@@ -103,7 +103,10 @@ public static partial class Scenes
 	{
 		Touch_Performance tp = Add<Touch_Performance>(Obj("TouchEffects"));
 		tp.myCamera = cam;
-		tp.touch = Prefab(Sprite("TapEffect", 0, 0).gameObject);
+		GameObject tap = Sprite("TapEffect", 0, 0).gameObject;
+		Add<ParticleSystem>(tap).loop = false;
+		Add<EffectSelfDestruct>(tap);
+		tp.touch = Prefab(tap);
 		GameObject hold = Sprite("HoldEffect", 0, 0).gameObject;
 		Add<ParticleSystem>(hold);
 		Add<ParticleSystem>(Obj("HoldSparks", 0, 0, 0, hold));

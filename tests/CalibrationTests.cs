@@ -34,10 +34,7 @@ public class CalibrationTests
 		Assert.Equal("1", Mesh("Count"));
 		int first = Metronome().beatCount;
 		p.Until(() => Metronome().beatCount != first && Metronome().beatCount % 4 == 1);
-		p.Run((Time.time + 0.01f) + " tap TapButton\n" + (Time.time + 0.02f) + " end");
-		Assert.Equal("tapButtonPressed", GameObject.Find("TapButton").GetComponent<SpriteRenderer>().sprite.name);
-		p.Run((Time.time + 0.05f) + " end");
-		Assert.Equal("tapButton", GameObject.Find("TapButton").GetComponent<SpriteRenderer>().sprite.name);
+		Tap(p, "TapButton");
 		for (int i = 1; i < 8; i++)
 		{
 			TapAfterBeat(p, 1);
@@ -55,7 +52,10 @@ public class CalibrationTests
 		Assert.NotNull(GameObject.Find("JudgePerfect(Clone)"));
 
 		Tap(p, "OffsetUp");
-		Tap(p, "OffsetUp");
+		p.Run((Time.time + 0.01f) + " tap OffsetUp\n" + (Time.time + 0.02f) + " end");
+		Assert.Equal("arrowUpPressed", GameObject.Find("OffsetUp").GetComponent<SpriteRenderer>().sprite.name);
+		p.Run((Time.time + 0.05f) + " end");
+		Assert.Equal("arrowUp", GameObject.Find("OffsetUp").GetComponent<SpriteRenderer>().sprite.name);
 		float expected = (float)System.Math.Round(System.Math.Round(mean, 2) + 0.02f, 2);
 		Assert.Equal(expected, Vars.offset);
 		Assert.Equal(expected.ToString("0.00") + "s", Mesh("OffsetText"));

@@ -105,7 +105,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void HoldEffectFollowsTheFingerAndGoesAfterRelease()
+	public void TapEffectGoesAndHoldEffectFollowsTheFingerUntilRelease()
 	{
 		Play p = new Play();
 		p.Run("1 touch 0 960 540\n1.2 touchmove 0 1060 540\n1.3 end");
@@ -115,5 +115,6 @@ public class MenuTests
 		Assert.NotNull(GameObject.Find("HoldEffect(Clone)"));
 		p.Run("2.6 end");
 		Assert.Null(GameObject.Find("HoldEffect(Clone)"));
+		Assert.Null(GameObject.Find("TapEffect(Clone)"));
 	}
 }

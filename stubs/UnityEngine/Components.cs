@@ -190,7 +190,11 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		public bool loop = true;
 		float lifetime = 1, aliveUntil;
+
+		// A one-shot burst lives its start lifetime from when it is made.
+		internal override void Activated() { if (!loop) aliveUntil = Time.time + lifetime; }
 
 		// Particles already emitted live out the lifetime they were emitted with.
 		public float startLifetime
@@ -198,6 +202,6 @@ namespace UnityEngine
 			get { return lifetime; }
 			set { aliveUntil = Mathf.Max(aliveUntil, Time.time + lifetime); lifetime = value; }
 		}
-		public bool IsAlive() { return lifetime > 0 || Time.time < aliveUntil; }
+		public bool IsAlive() { return loop && lifetime > 0 || Time.time < aliveUntil; }
 	}
 }
