@@ -53,7 +53,8 @@ public class board_Controller : MonoBehaviour
 		foreach (string line in noteLines)
 		{
 			string[] args = line.Split (',');
-			judgements += args[1].Trim () == "M" ? int.Parse (args[3]) : args[1].Trim () == "X" ? 0 : 1;
+			string kind = args[1].Trim ();
+			judgements += kind == "M" ? int.Parse (args[3]) : kind == "X" ? 0 : 1;
 		}
 		song.mMaxScore = 1000f * judgements;
 		playerData.songs[playerData.tempSerial].mMaxScore = song.mMaxScore;
