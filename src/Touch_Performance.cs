@@ -44,7 +44,7 @@ public class Touch_Performance : MonoBehaviour {
                 {
                     holdEffects[Input.GetTouch(i).fingerId].transform.position = touchPos;
                 }
-                else if(Input.GetTouch(i).phase == TouchPhase.Ended)
+                else if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                 {
                     // Setting lifetime to zero stops any new visible particles. EffectSelfDestruct
                     // then handles removal.

@@ -183,9 +183,9 @@ public class button_Transform : MonoBehaviour
 
 	void multiTouchCheck()
 	{
-		if(Input.touchCount > 0)
+		touchCount = Input.touchCount;
+		if(touchCount > 0)
 		{
-			touchCount = Input.touchCount;
 			// The far-off starting value makes the first touch always closer, so touchID is always
 			// set when any touch exists.
 			mousePos = new Vector3(10000,10000,10000);
@@ -383,7 +383,7 @@ public class button_Transform : MonoBehaviour
 				{
 					if(Input.GetTouch(touchID).phase.Equals(TouchPhase.Moved) || Input.GetTouch(touchID).phase.Equals(TouchPhase.Stationary))
 					{
-						if(enlargeProgress > 2/ (xTransformLimit + yTransformLimit) + 0.1f)
+						if(enlargeProgress > 2f/ (xTransformLimit + yTransformLimit) + 0.1f)
 						{
 							//親regionを超えた時にノーツがputtingから消えるようにする
 							if(mousePosOnMyRect.x - myLeader.myStartPos.x > -40)
@@ -568,15 +568,15 @@ public class button_Transform : MonoBehaviour
 									
 									//距離に対して色味のアルファ値の大小
 									
-									if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) > 40 - 8)
+									if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 > 40 - 8)
 									{
 										GetComponent<Image>().color = new Color(1,1,1,(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 - (40 - 8)) / 48 * 0.14f + 0.86f);
 									}
 									else
 									{
-										if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) < 40 - 8 && Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) > 10)
+										if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 < 40 - 8 && Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 > 40 - 20)
 										{
-											GetComponent<Image>().color = new Color(1,1,1,(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 - (40 - 20)) / 28 * 0.86f);
+											GetComponent<Image>().color = new Color(1,1,1,(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 - (40 - 20)) / (40 - 28) * 0.86f);
 										}
 										else
 										{

@@ -55,9 +55,9 @@ public class multiTapNote_Behavior : MonoBehaviour {
         paused = gameTimeOut.paused;
         if (paused == 1)
             return;
-        if (Input.touchCount > 0)
+        touchCount = Input.touchCount;
+        if (touchCount > 0)
         {
-            touchCount = Input.touchCount;
             // Sentinel far from the note so the first real touch always wins the nearest-touch
             // search.
             mousePos = new Vector3(10000,10000,10000);
@@ -92,6 +92,7 @@ public class multiTapNote_Behavior : MonoBehaviour {
         if (clickCnt >= totalNum)
         {
             Destroy(gameObject);
+            return;
         }
         // Hit box is 40 canvas units per unit of note size, e.g. size 1.5 gives a 60-unit
         // half-width around the note.

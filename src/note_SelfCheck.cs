@@ -59,6 +59,8 @@ public class note_SelfCheck : MonoBehaviour {
         paused = gameTimeOut.paused;
         if (paused == 0)
             timeCnt += Time.deltaTime;
+        else
+            return;
 
         if (Input.touchCount > 0)
         {

@@ -113,8 +113,8 @@ public class score_Line_Anim : MonoBehaviour {
             }
         }
         // Uses the smoothed progress, so the perfect badge shows slightly after the score reaches
-        // max and the bar stays frozen.
-        if (progress >= 1f)
+        // max (the lerp settles a float step short of 1) and the bar stays frozen.
+        if (progress >= 1f || Mathf.Approximately(progress, 1f))
         {
             rankS.gameObject.SetActive(false);
             rankPerfect.gameObject.SetActive(true);

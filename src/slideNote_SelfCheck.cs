@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Timed slide note: counts its own time against noteSpeed and, once timeCnt passes noteSpeed -
-/// 0.1, awards a perfect grade and destroys itself and its prompt.
+/// Timed slide note: counts its own time against noteSpeed and, with a finger on it once timeCnt
+/// passes noteSpeed - 0.1, awards a perfect grade and destroys itself and its prompt; untouched
+/// past noteSpeed + 0.35 it is a miss.
 /// </summary>
 public class slideNote_SelfCheck : MonoBehaviour {
 	private Vector3 mousePos;
@@ -66,8 +67,8 @@ public class slideNote_SelfCheck : MonoBehaviour {
 		}
 
 
-		if (Input.touchCount > 0) {
-			touchCount = Input.touchCount;
+		touchCount = Input.touchCount;
+		if (touchCount > 0) {
 
 			// The far start point makes the first touch always closer, so touchID ends on the
 			// touch nearest this note.
@@ -87,8 +88,6 @@ public class slideNote_SelfCheck : MonoBehaviour {
 
 		}
 
-		// touchCount keeps its last value after all fingers lift, so touchID can refer to a touch
-		// that is no longer present.
 		if (touchCount > 0) {
 			if (Input.GetTouch (touchID).phase == TouchPhase.Began &&
 			    Vector3.Distance (mousePos, transform.position) < 1f) {
@@ -156,10 +155,10 @@ public class slideNote_SelfCheck : MonoBehaviour {
 
 
 		// Every branch above only moves timeCnt; scoring happens here once it passes noteSpeed -
-		// 0.1.
+		// 0.1: perfect while a finger is on the note and timeCnt is short of noteSpeed + 0.32.
 		if (timeCnt > noteSpeed - (0.1f)) {
 
-			if (!pressed) {
+			if (!pressed && timeCnt < noteSpeed + 0.32f && touchCount > 0 && Vector3.Distance (mousePos, transform.position) < 0.7f) {
 				Instantiate (grade [0], transform.position, transform.rotation);
 				Instantiate (gradeAside [0], new Vector3 (-8f, 1f, 0f), transform.rotation);
 				// Score fields are static and shared by all notes; each perfect adds 1000 points
@@ -194,8 +193,9 @@ public class slideNote_SelfCheck : MonoBehaviour {
 					Destroy (gameObject);
 					Destroy (mySubPrompt);
 				}
+			}
 
-				if (timeCnt > noteSpeed + 0.35f && !missed && !pressed) {
+			if (timeCnt > noteSpeed + 0.35f && !missed && !pressed) {
 					missed = true;
 					Instantiate (gradeAside[3], new Vector3(-8f,1f,0f), transform.rotation);
 					Score.grade[3]++;
@@ -204,7 +204,6 @@ public class slideNote_SelfCheck : MonoBehaviour {
 					Destroy (gameObject);
 					Destroy (mySubPrompt);
 				}
-			}
 
 		}
 

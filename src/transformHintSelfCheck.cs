@@ -57,8 +57,8 @@ public class transformHintSelfCheck : MonoBehaviour {
 	}
 
 	void multiTouchCheck() {
-		if (Input.touchCount > 0) {
-			touchCount = Input.touchCount;
+		touchCount = Input.touchCount;
+		if (touchCount > 0) {
 
 			// Starting far away ensures the first touch is chosen, so touchID ends as the touch
 			// nearest this hint.

@@ -42,7 +42,8 @@ public class PlayTests
 		Touch(p, 2.15f, Cell(8), 1.3f);
 		Assert.Equal(2300f, Score.score);
 		Assert.Equal("+300", GameObject.Find("note01HoldScore").GetComponent<Text>().text);
-		p.Until(() => Score.grade[0] == 3);
+		Touch(p, 3.6f, Cell(9), 0.1f);
+		Assert.Equal(3, Score.grade[0]);
 		for (int i = 0; i < 3; i++) Touch(p, 4.65f + i * 0.5f, Cell(10));
 		Assert.Equal(3, Score.grade[1]);
 		Assert.Equal(5400f, Score.score);
@@ -66,6 +67,7 @@ public class PlayTests
 		Play p = GamePlay();
 		Touch(p, 1.15f, Cell(7));
 		Assert.Equal(10000f, Board().song.mMaxScore);
+		Touch(p, 3.6f, Cell(9));
 		p.Until(() => GameObject.Find("Percent") != null && GameObject.Find("Percent").GetComponent<Text>().text == "20.00%");
 		Assert.False(Vars.songUnlocked[1]);
 		Assert.False(Vars.songUnlocked[3]);
@@ -75,6 +77,8 @@ public class PlayTests
 	public void StretchedBlockTakesTheNextNotesBigAndTheResetRestoresIt()
 	{
 		Play p = GamePlay();
+		p.Until(() => GameObject.Find("hintNote(Clone)") != null);
+		Touch(p, Board().timeSinceSongStart, Cell(0));
 		Stretch(p, "955 345");
 		button_Transform leader = Board().temp[13].GetComponent<button_Transform>();
 		Assert.True(leader.enlargeProgress >= 0.8f);
@@ -87,10 +91,12 @@ public class PlayTests
 		Assert.True(big.GetComponent<note_SelfCheck>().transformSuceeded);
 		Assert.Equal(new Vector3(-80, -80, 0), big.transform.localPosition);
 		Touch(p, 8.2f, "860 440");
-		Assert.Equal(2, Score.grade[0]);
+		Assert.Equal(1, Score.grade[0]);
+		Assert.Equal(6, Score.grade[3]);
 		Touch(p, 9.15f, "860 440");
 		Touch(p, 9.65f, "860 440");
-		Assert.Equal(4, Score.grade[0]);
+		Assert.Equal(3, Score.grade[0]);
+		Assert.Equal(0, Engine.errors);
 
 		button_Transform later = Board().temp[0].GetComponent<button_Transform>();
 		later.myTransAccessStartTime = 20000;
@@ -99,6 +105,16 @@ public class PlayTests
 		Assert.Equal(new Vector2(80, 80), ((RectTransform)leader.transform).sizeDelta);
 		Assert.Equal(1f, Board().temp[20].GetComponent<Image>().color.a);
 		Assert.Equal(1f, later.enlargeProgress);
+	}
+
+	// Paused, so the score stays exactly at the maximum.
+	[Fact]
+	public void FullScoreShowsThePerfectBadge()
+	{
+		Play p = GamePlay();
+		p.Run((Time.time + 0.1f) + " tap PauseButton\n" + (Time.time + 0.2f) + " end");
+		Score.score = Board().song.mMaxScore;
+		p.Until(() => GameObject.Find("RankPerfect") != null);
 	}
 
 	[Fact]
@@ -125,6 +141,8 @@ public class PlayTests
 		Assert.Equal(noteTime, note.timeCnt);
 		Assert.False(Board().GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(0, Score.grade[3]);
+		p.Run((Time.time + 0.1f) + " touch 0 " + Cell(7) + "\n" + (Time.time + 0.2f) + " touchend 0\n" + (Time.time + 0.3f) + " end");
+		Assert.Equal(0, Score.grade[0]);
 		p.Run((Time.time + 0.1f) + " tap PauseButton\n" + (Time.time + 0.3f) + " end");
 		Assert.True(Board().timeSinceSongStart > song);
 		Assert.True(Board().GetComponent<AudioSource>().isPlaying);

@@ -87,7 +87,6 @@ namespace UnityEngine
 			Input.mousePosition = mouse;
 			Input.down = down; Input.held = held; Input.up = up;
 			Input.touches = touches;
-			if (touches.Length > 0) Input.lastTouches = touches;
 			Input.keys = keys;
 		}
 
@@ -157,7 +156,7 @@ namespace UnityEngine
 			errors++;
 			MethodBase at = null;
 			foreach (var f in new System.Diagnostics.StackTrace(e).GetFrames())
-				if (at == null && f.GetMethod().DeclaringType.Assembly != typeof(object).Assembly) at = f.GetMethod();
+				if (at == null && f.GetMethod().DeclaringType.Assembly != typeof(object).Assembly && f.GetMethod().DeclaringType.Assembly != typeof(Engine).Assembly) at = f.GetMethod();
 			log("Exception: " + e.GetType().Name + ": " + e.Message + (at == null ? "" : " at " + at.DeclaringType.Name + "." + at.Name));
 		}
 

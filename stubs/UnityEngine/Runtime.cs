@@ -33,18 +33,17 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static bool down, held, up;
-		internal static Touch[] touches, lastTouches = new Touch[0];
+		internal static Touch[] touches;
 		internal static HashSet<KeyCode> keys;
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static int touchCount { get { return touches.Length; } }
-		// An index past the current touches reads the last touch seen there (no touch: a blank one).
 		public static Touch GetTouch(int index)
 		{
-			if (index < touches.Length) return touches[index];
-			return index < lastTouches.Length ? lastTouches[index] : new Touch();
+			if (index < 0 || index >= touches.Length) throw new ArgumentException("Index out of bounds.");
+			return touches[index];
 		}
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 	}
