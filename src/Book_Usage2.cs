@@ -219,7 +219,8 @@ public class Book_Usage2 : MonoBehaviour {
 				
 			}
 
-			if (floating == 0) {
+			// else: the release that closed the list is not also taken as a swipe or an arrow.
+			else if (floating == 0) {
 				
 				getToStart ();
 

@@ -13,10 +13,10 @@ public class ManualOffset : MonoBehaviour {
         // Rounding keeps the string to at most two decimals, so the length checks below can pad
         // it.
         Vars.offset = (float)System.Math.Round(Vars.offset, 2);
-        // A length of 1 means a single digit such as 0, shown as "0.00s".
-        if (Vars.offset.ToString().Length == 1)
+        // A whole number of seconds such as 0 or -1 is shown as "0.00s" or "-1.00s".
+        if (Vars.offset == Mathf.Floor(Vars.offset))
         {
-            offset.text = "0.00s";
+            offset.text = Vars.offset.ToString() + ".00s";
         }
         else if (Vars.offset.ToString().Length == 3)
         {
@@ -43,9 +43,9 @@ public class ManualOffset : MonoBehaviour {
         // For example, num = -1 lowers the offset by 0.01 s per click.
         Vars.offset += 0.01f * num;
         Vars.offset = (float)System.Math.Round(Vars.offset, 2); 
-        if (Vars.offset.ToString().Length == 1)
+        if (Vars.offset == Mathf.Floor(Vars.offset))
         {
-            offset.text = "0.00s";
+            offset.text = Vars.offset.ToString() + ".00s";
         }
         else if (Vars.offset.ToString().Length == 3)
         {

@@ -115,8 +115,7 @@ public class Page_Info : MonoBehaviour {
 		}else{
 			normalDiffIcons.SetActive(true);
 			NMIcon.enabled = false;
-			// Only the first three NM children are cleared here, while the fades touch five.
-			for(int i=0;i<3;i++){
+			for(int i=0;i<5;i++){
 				NMBGP.transform.GetChild(i).GetComponent<SpriteRenderer>().color = new Color(1,1,1,0);
 			}
 		}

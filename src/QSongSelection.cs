@@ -119,15 +119,14 @@ public class QSongSelection : MonoBehaviour
 					tempSerial = (int)((deltaPosX / tagsInterval) - 0.5f);
 				}
 	
-				// Clamp to the first six tags (0 to -5). The drag clamp further down uses
-				// maxSerial instead.
+				// Clamp to the unlocked tags (0 to -(maxSerial - 1)), as the drag clamp further down.
 				if (tempSerial > 0) {
 					tempSerial = 0;
 
 				}
 				//stops
-				else if (tempSerial < -(5)) {
-					tempSerial = -(5);
+				else if (tempSerial < -(maxSerial - 1)) {
+					tempSerial = -(maxSerial - 1);
 
 				}
 

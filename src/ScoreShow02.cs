@@ -31,10 +31,17 @@ public class ScoreShow02 : MonoBehaviour
 
 		if(Input.GetMouseButtonDown(0))
 		{
-			// The first tap skips to the end of the count; a tap once it is finished plays a sound
-			// and returns to the song list one second later.
+			// The first tap skips to the end of the count and shows the final values; a tap once it
+			// is finished plays a sound and returns to the song list one second later.
 			if(array < 7)
+			{
+				for (int i = 0; i < 4; i ++)
+					grades[i].text = Score.grade[i].ToString ();
+				grades[4].text = Score.combo.ToString ();
+				grades[5].text = ((int)Score.score).ToString ();
+				grades[6].text = ((int)Score.highscore).ToString();
 				array = 7;
+			}
 			else if (array == 7)
 			{
 				GetComponent<AudioSource>().PlayOneShot(backSE);
@@ -94,9 +101,9 @@ public class ScoreShow02 : MonoBehaviour
 		{
 			if (tempScore[array] < Score.score)
 			{
-				// Score moves in tenths, so it completes in about 10 steps and the final text
-				// shows the exact value.
-				tempScore[array] += (int)(Score.score / 10);
+				// Score moves in tenths (at least 1), so it completes in about 10 steps and the
+				// final text shows the exact value.
+				tempScore[array] += (int)Mathf.Max(1, Score.score / 10);
 				grades[array].text = tempScore[array].ToString ();
 			}
 			else

@@ -312,8 +312,7 @@ public class playerData : MonoBehaviour
 		//Use this when we printed charactorIllustration.
 		PlayerPrefs.SetInt("song" + tempSerial.ToString () + "mAchievement", songs[tempSerial].mAchievement);
 
-		// Only the first 6 equipment flags are saved, but 8 are loaded.
-		for(int i = 0; i < 6; i ++)
+		for(int i = 0; i < 8; i ++)
 		{
 			if(Vars.equipmentAchieved[i] == true)
 			{

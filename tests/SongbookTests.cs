@@ -92,6 +92,20 @@ public class SongbookTests
 		Assert.Equal("songTag12", q.Songtags[4].GetComponent<Image>().sprite.name);
 	}
 
+	// Past the sixth tag, and a release on the song already shown, which only closes the list.
+	[Fact]
+	public void QuickPickReachesEveryUnlockedTagAndClosingTurnsNoPage()
+	{
+		Play p = Songbook("storyLoaded0 1", "songUnlocked0 1", "songUnlocked1 1", "songUnlocked2 1", "songUnlocked3 1", "songUnlocked4 1", "songUnlocked5 1", "songUnlocked6 1", "songUnlocked7 1");
+		p.Run("6.1 press 960 300\n6.8 move 1160 300\n7 release\n7.1 end");
+		Assert.Equal(0, playerData.tempSerial);
+		Assert.False(Book_Usage2.animating);
+		p.Run("7.2 press 960 300\n7.9 move 160 300\n8.1 release\n9.5 press 960 300\n10.2 move 360 300\n10.4 release\n10.45 end");
+		QSongSelection q = GameObject.Find("QSongSelection").GetComponent<QSongSelection>();
+		Assert.Equal(-7, q.tempSerial);
+		Assert.Equal(28, playerData.tempSerial);
+	}
+
 	[Fact]
 	public void DoubleTapOnThePageStartsTheSong()
 	{
@@ -200,7 +214,9 @@ public class SongbookTests
 		Assert.Equal("7000", Shown("ShownHighScore"));
 		p.Until(() => Shown("CountedPerfect") != "0" && Shown("CountedPerfect") != "");
 		Assert.Equal("1", Shown("CountedPerfect"));
-		p.Run("2.5 end");
+		p.Run((Time.time + 0.05f) + " click 500 500\n" + (Time.time + 0.1f) + " end");
+		Assert.Equal("5", Shown("CountedPerfect"));
+		Assert.Equal("7", Shown("CountedCombo"));
 		Assert.Equal("6400", Shown("CountedScore"));
 		Assert.Equal("7000", Shown("CountedHighScore"));
 		p.Run("2.6 click 500 500\n4 end");
