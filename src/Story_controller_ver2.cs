@@ -45,6 +45,11 @@ public class Story_controller_ver2 : MonoBehaviour {
     private bool IsPlaying = true;
 
     private bool TextAllShowed;
+    /// <summary>
+    /// True from the start of a fade between events until its midpoint (for the last fade-out, to
+    /// the end); clicks are ignored meanwhile.
+    /// </summary>
+    private bool fading;
 
     public StoryChapters SC;
 
@@ -118,9 +123,9 @@ public class Story_controller_ver2 : MonoBehaviour {
 
     void Update()
     {
-        // A click outside story events either finishes the typing at once or, if the text is
-        // already complete, lets the next dialog line play.
-        if(Input.GetMouseButtonDown(0) && sType != scriptType.Story)
+        // A click in a dialog event either finishes the typing at once or, if the text is already
+        // complete, lets the next dialog line play.
+        if(Input.GetMouseButtonDown(0) && sType == scriptType.Dialog && !fading)
         {
             IsPlaying = true;
             WaitingMark.SetActive(false);
@@ -181,6 +186,7 @@ public class Story_controller_ver2 : MonoBehaviour {
                     else
                     {
                         IsPlaying = false;
+                        fading = true;
                         Mask.GetComponent<Animator>().Play("FadeOutAndIn");
                         currentAction = 0;
                         EventCount++;
@@ -203,6 +209,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             leftChara.Clear();
             rightChara.Clear();
             IsPlaying = true;
+            fading = false;
         }
 
         if (AnimBoolControl.fadeMiddle && sType == scriptType.Dialog)
@@ -215,6 +222,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             leftChara.Clear();
             rightChara.Clear();
             IsPlaying = true;
+            fading = false;
         }
     }
 
@@ -257,6 +265,7 @@ public class Story_controller_ver2 : MonoBehaviour {
         }
         else
         {
+            fading = true;
             Mask.GetComponent<Animator>().Play("FadeOut");
             // The delay lets the one-second fade finish before the scene switches.
             Invoke("LoadScene", 1f);
@@ -285,6 +294,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             // Stops until the fade midpoint in Update restores IsPlaying, so the next action
             // starts hidden behind the mask.
             IsPlaying = false;
+            fading = true;
             Mask.GetComponent<Animator>().Play("FadeOutAndIn");
             if (currentAction < SI.storyEvent.Count - 1)
             {
@@ -307,11 +317,11 @@ public class Story_controller_ver2 : MonoBehaviour {
             // Splits the move time evenly among the captions. For example, with 4 texts and
             // lerpTime 0.6, the index is floor(0.6 / 0.25) = 2.
             storyTextCount = Mathf.FloorToInt(lerpTime / (1f / SI.storyEvent[currentAction].storyTexts.Length));
-            // When lerpTime is exactly 1 the index would equal the length, so it is clamped to the
-            // last caption.
-            if(storyTextCount == SI.storyEvent[currentAction].storyTexts.Length)
+            // From lerpTime 1 on (a long frame can pass it by more than a caption's share) the
+            // index would reach the length or beyond, so it is clamped to the last caption.
+            if(storyTextCount >= SI.storyEvent[currentAction].storyTexts.Length)
             {
-                storyTextCount--;
+                storyTextCount = SI.storyEvent[currentAction].storyTexts.Length - 1;
             }
         }
     }
@@ -522,7 +532,7 @@ public class Story_controller_ver2 : MonoBehaviour {
         Debug.Log(cList[0].CObj.GetComponent<RectTransform>().localPosition.x);
         if (place == 1)
         {
-            while (cList[0].CObj.GetComponent<RectTransform>().localPosition.x <= -pos)
+            while (cList.Count > 0 && cList[0].CObj.GetComponent<RectTransform>().localPosition.x <= -pos)
             {
                 foreach (chara c in cList)
                 {
@@ -533,7 +543,7 @@ public class Story_controller_ver2 : MonoBehaviour {
         }
         else if (place == 2)
         {
-            while (cList[0].CObj.GetComponent<RectTransform>().localPosition.x >= pos)
+            while (cList.Count > 0 && cList[0].CObj.GetComponent<RectTransform>().localPosition.x >= pos)
             {
                 foreach (chara c in cList)
                 {
@@ -582,7 +592,12 @@ public class Story_controller_ver2 : MonoBehaviour {
         if(sType != scriptType.Title)
         {
             IsPlaying = false;
+            fading = true;
             currentAction = 0;
+            dialogTextCount = 0;
+            storyTextCount = 0;
+            lerpTime = 0f;
+            BGChange = false;
             EventCount++;
             if (EventCount < SC.Chapter[currentChapter].sections[currentSection].transform.childCount)
             {

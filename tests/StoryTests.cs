@@ -43,6 +43,19 @@ public class StoryTests
 		Assert.Contains("storyLoaded0\t1", File.ReadAllText(p.prefs));
 	}
 
+	// A long frame (a hitch) carries the zoom past its end by more than a caption's share.
+	[Fact]
+	public void ALongFrameInTheZoomKeepsToTheLastCaption()
+	{
+		Play p = new Play();
+		p.Run("1 tap Avatar\n5 end");
+		p.Until(() => GameObject.Find("StoryText") != null && Text("StoryText") != "");
+		Engine.Step(1.6f);
+		Engine.Step(1.6f);
+		p.Until(() => GameObject.Find("DialogText") != null);
+		Assert.Equal(0, Engine.errors);
+	}
+
 	[Fact]
 	public void ReachingSong4PlaysChapterOneOnceAndSkipLeadsBackToTheBook()
 	{
