@@ -67,7 +67,11 @@ public class StoryTests
 		p.Until(() => GameObject.Find("StoryText") != null);
 		p.Run((Time.time + 0.1f) + " tap SkipButton\n" + (Time.time + 1.5f) + " end");
 		Assert.NotNull(GameObject.Find("DialogText"));
-		p.Run((Time.time + 0.1f) + " tap SkipButton\n" + (Time.time + 3) + " end");
+		// The skip's own click, once the line is shown, does not play the next line in the fade.
+		p.Until(() => GameObject.Find("WaitingMark") != null);
+		p.Run((Time.time + 0.1f) + " tap SkipButton\n" + (Time.time + 0.5f) + " end");
+		Assert.StartsWith("Ann: Chapter1 begins", Text("DialogText"));
+		p.Run((Time.time + 3) + " end");
 		Assert.Equal("Song_List", Application.loadedLevelName);
 		Assert.Equal(12, playerData.tempSerial);
 		Assert.Contains("storyLoaded1\t1", File.ReadAllText(p.prefs));
