@@ -57,9 +57,9 @@ public class Book_Usage : MonoBehaviour {
                 page17.GetComponent<SkinnedMeshRenderer>().material = nextPage;
 
 
-                GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed = 1f;
+                GetComponent<Animation>()["page_down"].speed = 1f;
 
-                GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].time = 0;
+                GetComponent<Animation>()["page_down"].time = 0;
 
                 GetComponent<Animation>().Play("page_down");
             }
@@ -79,8 +79,8 @@ public class Book_Usage : MonoBehaviour {
 
 
                 // The left-corner area plays the same clip backward, from its end to 0.
-                GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed = -1f;
-                GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].time = GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].clip.length;
+                GetComponent<Animation>()["page_down"].speed = -1f;
+                GetComponent<Animation>()["page_down"].time = GetComponent<Animation>()["page_down"].clip.length;
                 GetComponent<Animation>().Play("page_down");
                 Debug.Log(2);
             }
@@ -115,8 +115,8 @@ public class Book_Usage : MonoBehaviour {
             if(!shownMusic) {
                 // The preview starts only during a forward turn or near the end of a backward one,
                 // and shownMusic keeps it from restarting until the next page change.
-                if (GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == -1 ||
-                GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == 1)
+                if (GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>()["page_down"].speed == -1 ||
+                GetComponent<Animation>()["page_down"].speed == 1)
                 {
                     shownMusic = true;
                     GetComponent<AudioSource>().clip = theSongs[1];
@@ -127,8 +127,8 @@ public class Book_Usage : MonoBehaviour {
         }
         else {
             if (!shownMusic) {
-                if (GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == -1 ||
-                GetComponent<Animation>().GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == 1) {
+                if (GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>()["page_down"].speed == -1 ||
+                GetComponent<Animation>()["page_down"].speed == 1) {
                     shownMusic = true;
                     GetComponent<AudioSource>().clip = theSongs[0];
                     GetComponent<AudioSource>().Play();
