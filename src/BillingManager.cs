@@ -160,7 +160,7 @@ public class BillingManager : MonoBehaviour {
         songPic.sprite = songPics[playerData.tempSerial / 4];
 
         #region 畫面表現開始前就先隱藏
-        rank.GetComponent<SpriteRenderer>().enabled = false;
+        rank.enabled = false;
         clearSeal.enabled = false;
         achievementPic.enabled = false;
         newRecord.enabled = false;
@@ -629,8 +629,8 @@ public class BillingManager : MonoBehaviour {
         /// 9：7：1：1
         /// </summary>
         if (Score.score / playerData.songs[playerData.tempSerial].mMaxScore >= 0.97) {
-            rank.GetComponent<SpriteRenderer>().sprite = ranks[4];
-            rank.GetComponent<SpriteRenderer>().enabled = true;
+            rank.sprite = ranks[4];
+            rank.enabled = true;
             rankParticles[0].SetActive(true);
         }
 
@@ -638,8 +638,8 @@ public class BillingManager : MonoBehaviour {
         /// 9：7：1 0
         /// </summary>
         else if (Score.score / playerData.songs[playerData.tempSerial].mMaxScore >= 0.9) {
-            rank.GetComponent<SpriteRenderer>().sprite = ranks[0];
-            rank.GetComponent<SpriteRenderer>().enabled = true;
+            rank.sprite = ranks[0];
+            rank.enabled = true;
             rankParticles[1].SetActive(true);
         }
 
@@ -649,8 +649,8 @@ public class BillingManager : MonoBehaviour {
         /// 9：1：1：3
         /// </summary>
         else if (Score.score / playerData.songs[playerData.tempSerial].mMaxScore >= 0.8) {
-            rank.GetComponent<SpriteRenderer>().enabled = true;
-            rank.GetComponent<SpriteRenderer>().sprite = ranks[1];
+            rank.enabled = true;
+            rank.sprite = ranks[1];
             rankParticles[2].SetActive(true);
         }
 
@@ -658,19 +658,19 @@ public class BillingManager : MonoBehaviour {
         /// 7：1：3：1
         /// </summary>
         else if (Score.score / playerData.songs[playerData.tempSerial].mMaxScore >= 0.7) {
-            rank.GetComponent<SpriteRenderer>().enabled = true;
-            rank.GetComponent<SpriteRenderer>().sprite = ranks[2];
+            rank.enabled = true;
+            rank.sprite = ranks[2];
         }
 
         /// <summary>
         /// 5：3：3：1
         /// </summary>
         else if (Score.score / playerData.songs[playerData.tempSerial].mMaxScore >= 0.5) {
-            rank.GetComponent<SpriteRenderer>().enabled = true;
-            rank.GetComponent<SpriteRenderer>().sprite = ranks[3];
+            rank.enabled = true;
+            rank.sprite = ranks[3];
         }
         else {
-            rank.GetComponent<SpriteRenderer>().enabled = false;
+            rank.enabled = false;
         }
 
         /// <summary>

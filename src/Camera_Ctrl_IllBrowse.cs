@@ -62,7 +62,7 @@ public class Camera_Ctrl_IllBrowse : MonoBehaviour {
 
 		// transSize from 0.2 to 1 is mapped through a square root; 0.25 gives orthographicSize
 		// 540, half the full 1080.
-		Camera.main.GetComponent<Camera> ().orthographicSize = 1080 * Mathf.Sqrt (transSize);
+		Camera.main.orthographicSize = 1080 * Mathf.Sqrt (transSize);
 
 
 		if (Input.touchCount > 0) {
@@ -78,9 +78,9 @@ public class Camera_Ctrl_IllBrowse : MonoBehaviour {
 					zoomStart = true;
 					// startDis holds the current zoom times finger spacing, so spreading the
 					// fingers to twice the distance halves transSize.
-					startDis = transSize * Vector3.Distance ((Vector3)Input.GetTouch (0).position, (Vector3)Input.GetTouch (1).position);
+					startDis = transSize * Vector3.Distance (Input.GetTouch (0).position, Input.GetTouch (1).position);
 				} else {
-					transSize = startDis / Vector3.Distance ((Vector3)Input.GetTouch (0).position, (Vector3)Input.GetTouch (1).position);
+					transSize = startDis / Vector3.Distance (Input.GetTouch (0).position, Input.GetTouch (1).position);
 					if (transSize > 1f) {
 						transSize = 1f;
 					}

@@ -351,7 +351,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             // The plate is widened by 56 units per extra character. For example, 3 letters give an
             // offsetMax x of -1572 + 2*56 = -1460.
             float max = -1572f + (CNameLeft.text.Length-1)*56;
-            rt.offsetMax = new Vector2(max, rt.gameObject.GetComponent<RectTransform>().offsetMax.y);
+            rt.offsetMax = new Vector2(max, rt.offsetMax.y);
         }
         else
         {
@@ -360,7 +360,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             CNameRight.text = DI.dialogEvent[currentAction].Characters[0].cName;
             RectTransform rt = CNameRight.transform.parent.gameObject.GetComponent<RectTransform>();
             float min = 1572f - (CNameRight.text.Length-1) * 56;
-            rt.offsetMin = new Vector2(min, rt.gameObject.GetComponent<RectTransform>().offsetMin.y);
+            rt.offsetMin = new Vector2(min, rt.offsetMin.y);
         }
         foreach (DialogInfo.CharacterInfo ch in DI.dialogEvent[currentAction].Characters)
         {
@@ -489,8 +489,8 @@ public class Story_controller_ver2 : MonoBehaviour {
     /// </summary>
     public void ChangeStoryType(bool b)
     {
-        storyGroup.transform.GetChild(0).transform.GetChild(0).gameObject.SetActive(b);
-        CharaGroup.gameObject.SetActive(!b);
+        storyGroup.transform.GetChild(0).GetChild(0).gameObject.SetActive(b);
+        CharaGroup.SetActive(!b);
         dialogGroup.SetActive(!b);
         DialogBG.gameObject.SetActive(!b);
     }

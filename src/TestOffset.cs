@@ -42,8 +42,8 @@ public class TestOffset : MonoBehaviour {
 			noteTime += Time.deltaTime;
 			// Scale goes from 3 to 0.65 as noteTime runs to noteMaxTime; Lerp clamps so it stays
 			// at 0.65 after arrival.
-			TheNote.gameObject.transform.localScale = new Vector3(Mathf.Lerp(3, 0.65f, noteTime / noteMaxTime),Mathf.Lerp(3, 0.65f, noteTime / noteMaxTime),1);
-			TheNote.gameObject.transform.eulerAngles = new Vector3(0, 0, Mathf.Lerp(0, -90, noteTime / noteMaxTime));
+			TheNote.transform.localScale = new Vector3(Mathf.Lerp(3, 0.65f, noteTime / noteMaxTime),Mathf.Lerp(3, 0.65f, noteTime / noteMaxTime),1);
+			TheNote.transform.eulerAngles = new Vector3(0, 0, Mathf.Lerp(0, -90, noteTime / noteMaxTime));
 		}
 
 	}
@@ -61,7 +61,7 @@ public class TestOffset : MonoBehaviour {
 	{
 		// Windows are checked narrowest first: ±0.08 s, ±0.18 s, ±0.28 s, ±0.38 s map to
 		// judge[0..3]; ispressed allows one judgement per note.
-		if (noteTime > noteMaxTime - (float) 0.08 && noteTime < noteMaxTime + (float) 0.08 && !ispressed)
+		if (noteTime > noteMaxTime - 0.08f && noteTime < noteMaxTime + 0.08f && !ispressed)
 		{
 			TheJudge = Instantiate (judge[0], transform.position, transform.rotation) as GameObject;
 			ispressed = true;
@@ -71,7 +71,7 @@ public class TestOffset : MonoBehaviour {
 			else
 				GameObject.FindGameObjectWithTag("BypassManager").GetComponent<AudioSource>().PlayOneShot(GameObject.FindGameObjectWithTag("BypassManager").GetComponent<bypassSECtrol>().SEs[0]);
 		}
-		else if (noteTime > noteMaxTime - (float) 0.18 && noteTime < noteMaxTime + (float) 0.18 && !ispressed)
+		else if (noteTime > noteMaxTime - 0.18f && noteTime < noteMaxTime + 0.18f && !ispressed)
 		{
 			TheJudge = Instantiate (judge[1], transform.position, transform.rotation) as GameObject;
 			ispressed = true;
@@ -81,7 +81,7 @@ public class TestOffset : MonoBehaviour {
 			else
 				GameObject.FindGameObjectWithTag("BypassManager").GetComponent<AudioSource>().PlayOneShot(GameObject.FindGameObjectWithTag("BypassManager").GetComponent<bypassSECtrol>().SEs[0]);
 		}
-		else if (noteTime > noteMaxTime - (float) 0.28 && noteTime < noteMaxTime + (float) 0.28 && !ispressed)
+		else if (noteTime > noteMaxTime - 0.28f && noteTime < noteMaxTime + 0.28f && !ispressed)
 		{
 			TheJudge = Instantiate (judge[2], transform.position, transform.rotation) as GameObject;
 			ispressed = true;
@@ -91,7 +91,7 @@ public class TestOffset : MonoBehaviour {
 			else
 				GameObject.FindGameObjectWithTag("BypassManager").GetComponent<AudioSource>().PlayOneShot(GameObject.FindGameObjectWithTag("BypassManager").GetComponent<bypassSECtrol>().SEs[1]);
 		}
-		else if (noteTime > noteMaxTime - (float) 0.38 && noteTime < noteMaxTime + (float) 0.38 && !ispressed)
+		else if (noteTime > noteMaxTime - 0.38f && noteTime < noteMaxTime + 0.38f && !ispressed)
 		{
 			TheJudge = Instantiate (judge[3], transform.position, transform.rotation) as GameObject;
 			ispressed = true;
@@ -101,7 +101,7 @@ public class TestOffset : MonoBehaviour {
 		// destruction of an older one.
 		if (TheJudge != null)
 		{
-			Destroy (TheJudge, (float) 0.5);
+			Destroy (TheJudge, 0.5f);
 		}
 	}
 }

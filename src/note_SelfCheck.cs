@@ -88,8 +88,8 @@ public class note_SelfCheck : MonoBehaviour {
         if (Input.touchCount > 0 && !missed && !passed && Mathf.Abs(mousePos.x - transform.position.x) < GetComponent<NoteBehavior>().xSize * 0.87f
             && Mathf.Abs(mousePos.y - transform.position.y) < GetComponent<NoteBehavior>().ySize * 0.87f && !pressed)
         {
-            (noteLine.gameObject.GetComponent<Image>() as Image).enabled = false;
-            (noteMiddle.gameObject.GetComponent<Image>() as Image).enabled = false;
+            noteLine.gameObject.GetComponent<Image>().enabled = false;
+            noteMiddle.gameObject.GetComponent<Image>().enabled = false;
 
             GameObject go = (GameObject)Instantiate(grade[0], Camera.main.ScreenToWorldPoint(new Vector3(Input.GetTouch(touchID).position.x, Input.GetTouch(touchID).position.y, transform.position.z - 0.1f)), transform.rotation);
             go.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -126,8 +126,8 @@ public class note_SelfCheck : MonoBehaviour {
         if (timeCnt > noteSPD / 1000f + 0.32f && !passed)
         {
             passed = true;
-            (noteLine.gameObject.GetComponent<Image>() as Image).enabled = false;
-            (noteMiddle.gameObject.GetComponent<Image>() as Image).enabled = false;
+            noteLine.gameObject.GetComponent<Image>().enabled = false;
+            noteMiddle.gameObject.GetComponent<Image>().enabled = false;
         }
     }
     void checkButton02()
