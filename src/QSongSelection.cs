@@ -147,7 +147,7 @@ public class QSongSelection : MonoBehaviour
 
 
 
-				if ((startSelecting == false)) {
+				if (startSelecting == false) {
 					// Latch the press point once per drag, so the displacement is measured from
 					// where the press began.
 					startMousePos = mousePosOnMyRect;
@@ -192,7 +192,7 @@ public class QSongSelection : MonoBehaviour
 
 
 				//overlap
-				tempSongName.sprite = songNames [tempNameSerial - 0];
+				tempSongName.sprite = songNames [tempNameSerial];
 
 
 			}

@@ -36,7 +36,7 @@ public class Touch_Performance : MonoBehaviour {
                     }
                     else
                     {
-                        GameObject temp = Instantiate(touch, touchPos, transform.rotation) as GameObject;
+                        Instantiate(touch, touchPos, transform.rotation);
                     }
                     holdEffects[Input.GetTouch(i).fingerId] = Instantiate(hold, touchPos, transform.rotation) as GameObject;
                 }
@@ -62,7 +62,7 @@ public class Touch_Performance : MonoBehaviour {
             }
             else
             {
-                GameObject temp = Instantiate(touch, touchPos, transform.rotation) as GameObject;
+                Instantiate(touch, touchPos, transform.rotation);
             }
         }
     }

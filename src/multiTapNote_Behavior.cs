@@ -106,7 +106,7 @@ public class multiTapNote_Behavior : MonoBehaviour {
                 // seconds) plus n beats; within 0.1 s is perfect.
                 if (Mathf.Abs((timeSinceCreated - Vars.noteSpeed / 1000) - clickCnt * milisecondsPerBeat) < 0.1f && transFormSuceeded)
                 {
-                    GameObject go = (GameObject)Instantiate(grade[0], transform.position, transform.rotation);
+                    Instantiate(grade[0], transform.position, transform.rotation);
                     Instantiate(gradeAside[0], new Vector3(-8, 1f), transform.rotation);
                     Score.grade[0]++;
                     Score.score += 1000;
@@ -125,7 +125,7 @@ public class multiTapNote_Behavior : MonoBehaviour {
                 }
                 else if (Mathf.Abs((timeSinceCreated - Vars.noteSpeed / 1000) - clickCnt * milisecondsPerBeat) < milisecondsPerBeat*0.5)
                 {
-                    GameObject go = (GameObject)Instantiate(grade[1], transform.position, transform.rotation);
+                    Instantiate(grade[1], transform.position, transform.rotation);
                     Instantiate(gradeAside[1], new Vector3(-8, 1f), transform.rotation);
                     Score.grade[1]++;
                     Score.score += 700;
@@ -150,7 +150,7 @@ public class multiTapNote_Behavior : MonoBehaviour {
         // is a miss and the counter advances.
         if (timeSinceCreated - (Vars.noteSpeed / 1000) > clickCnt * milisecondsPerBeat + milisecondsPerBeat * 0.5f)
         {
-            GameObject go = (GameObject)Instantiate(gradeAside[3], new Vector3(-8, 1), transform.rotation);
+            Instantiate(gradeAside[3], new Vector3(-8, 1), transform.rotation);
             Score.grade[3]++;
             Score.tempCombo = 0;
             if (Prompts[clickCnt].gameObject)
