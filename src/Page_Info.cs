@@ -126,8 +126,8 @@ public class Page_Info : MonoBehaviour {
 		songName.sprite = songNames [mySongSerial];
 		SongPic.sprite = SongPics [mySongSerial];
 
-// A clear seal shows above 60 percent of the max score.
-if (playerData.songs [tempSongSerial].mHighScore / playerData.songs [tempSongSerial].mMaxScore > 0.6) {
+		// A clear seal shows above 60 percent of the max score.
+		if (playerData.songs [tempSongSerial].mHighScore / playerData.songs [tempSongSerial].mMaxScore > 0.6) {
 
 			clearSeal.enabled = true;
 

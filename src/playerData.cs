@@ -112,7 +112,7 @@ public class playerData : MonoBehaviour
 
 		songSetReady = true;
 
-		// Index 15 is one of the skipped charts, so this logs the placeholder difficulty.
+		// Index 15 is the one NM chart that is loaded, so this logs its difficulty from the file.
 		Debug.Log ("maxScore is " + songs[15].mDiff);
 	}
 
